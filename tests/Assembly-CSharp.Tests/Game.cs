@@ -49,8 +49,8 @@ public abstract class Game
         while (Shooter.CurrentGun.name != gun) Run("send Canvas ChangeWeapon true");
     }
 
-    /// <summary>Holds the fire button for that long.</summary>
-    protected static void Fire(float seconds = 0.05f) { Run("send FireButton OnPointerDown"); Wait(seconds); Run("send FireButton OnPointerUp"); }
+    /// <summary>Holds the fire button for that long, then lets the gun's time gap pass.</summary>
+    protected static void Fire(float seconds = 0.05f) { Run("send FireButton OnPointerDown"); Wait(seconds); Run("send FireButton OnPointerUp"); Wait(0.6f); }
 
     protected static void EnterCar(string car)
     {

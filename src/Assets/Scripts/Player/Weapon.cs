@@ -100,6 +100,7 @@ public class Weapon : MonoBehaviour
             ammo--;
             loadedBullets = 0;
             HideHandGrenade(true);
+            Invoke("LoadMagazine", timeGap);
         }
         else if (type == WeaponType.Gun)
         {
