@@ -110,6 +110,9 @@ public static class Scenes
         menu.senSlider = UI("senSlider", canvas.transform).AddComponent<Slider>();
         menu.senSlider.maxValue = 25;
         Fill(menu, "CharacterScreen");
+        menu.shadowTGL.onValueChanged.AddListener(on => menu.SetShadows());
+        menu.fpsToggle.onValueChanged.AddListener(on => menu.SetFPS());
+        menu.SMKToggle.onValueChanged.AddListener(on => menu.SetSlowMoKills());
     }
 
     // ---- scene 3: loading ----
@@ -458,7 +461,7 @@ public static class Scenes
         head.AddComponent<Rigidbody>().isKinematic = true;
         head.AddComponent<SphereCollider>().radius = 0.15f;
         head.AddComponent<CharacterJoint>();
-        var body = Obj("Body", p.transform);
+        var body = Obj("Mesh", p.transform);
         body.AddComponent<SkinnedMeshRenderer>().materials = new[] { new Material("Skin") };
         body.AddComponent<Culler>().root = hips.transform;
         var trigger = Obj(police ? "PoliceTrigger" : "HitTrigger", p.transform, 0, 0, 0, "Untagged", police);

@@ -150,7 +150,7 @@ namespace UnityEngine.AI
             Vector3 step = d.normalized * System.Math.Min(speed * dt, d.magnitude);
             velocity = dt > 0 ? step / dt : Vector3.zero;
             transform.position += step;
-            if (d.magnitude > 0.01f) transform.rotation = Quaternion.LookRotation(d);
+            if (step.magnitude > 0) transform.rotation = Quaternion.LookRotation(d);
         }
     }
 }

@@ -63,6 +63,12 @@ namespace UnityEngine.UI
             set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == _value) return; _value = v; onValueChanged.Invoke(v); }
         }
     }
-    public class Toggle : Behaviour { public bool isOn; }
+    public class Toggle : Behaviour
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        bool _isOn;
+        public bool isOn { get => _isOn; set { if (value == _isOn) return; _isOn = value; onValueChanged.Invoke(value); } }
+    }
     public class InputField : Behaviour { public string text = ""; }
 }

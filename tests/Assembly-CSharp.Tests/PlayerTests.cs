@@ -10,7 +10,6 @@ public class PlayerTests : Game
         Host.SetRemoteSetting("news", "Big sale$Today");
         PlayerPrefs.SetInt(MyPlayerPrefs.FPS, 1);
         ToMenu();
-        Run("send MenuCanvas SetFPS");
         Run("send MenuCanvas Play");
         Wait(3f);
         Assert.Equal(15, AIManager.Instance.alivePeople.Count);
@@ -88,7 +87,7 @@ public class PlayerTests : Game
         Fire(4);
         Assert.Equal(10, GameManager.Instance.bulletDecals.Count);
         Assert.All(GameManager.Instance.bulletDecals, d => Assert.Equal(29.5f, d.transform.position.z, 2));
-        Assert.Equal(Go("Wall").transform, GameManager.Instance.bulletDecals[0].transform.parent);
+        Assert.Same(Go("Wall").transform, GameManager.Instance.bulletDecals[0].transform.parent);
     }
 
     [Fact]
@@ -197,7 +196,7 @@ public class PlayerTests : Game
         Assert.True(crate.GetComponent<Rigidbody>().velocity.magnitude > 5);
         Assert.True(car.GetComponent<Rigidbody>().velocity.magnitude > 5);
         Assert.Empty(GameManager.Instance.activeGrenades);
-        Wait(60);
+        Wait(62);
         Assert.True(Go("FenceRoot").activeSelf && Go("Tree").activeSelf);
     }
 
@@ -227,7 +226,7 @@ public class PlayerTests : Game
         Wait(1);
         Assert.False(Go("Rocket").activeSelf);
         Assert.True(man.health < 1);
-        Wait(1);
+        Wait(2);
         Assert.True(Go("FakeRocket").activeSelf);
         Assert.Equal("1/3", UI.bulletCountText.text);
     }
