@@ -342,7 +342,7 @@ public static class Scenes
         spawner.cars = new[] { followCar.gameObject };
         spawner.aiTarget = Obj("SpawnerTarget", null, 30, 0, -100).transform;
 
-        var traffic = Obj("TrafficCar", null, 40, 0, -40);
+        var traffic = Obj("TrafficCar", null, 40, 0, -20);
         traffic.AddComponent<Rigidbody>().isKinematic = true;
         Box(traffic, 2, 1.5f, 4, false, 0.75f);
         Box(Obj("TrafficBody", traffic.transform, 0, 0, 0, "Car"), 2, 1.5f, 4, true, 0.75f);
