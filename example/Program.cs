@@ -35,7 +35,7 @@ public static class Program
             case "wait": Host.Run(Number(w[1]), Frame); break;
             case "key": Host.PressKey(Enum.Parse<KeyCode>(w[1], true)); Host.Step(Frame); break;
             case "axis": Host.SetAxis(w[1], Number(w[2])); break;
-            case "mouse": Host.Mouse(w[1], Number(w[2]), Number(w[3])); Host.Step(Frame); break;
+            case "mouse": Host.Mouse(w[1], Number(w[2]), Number(w[3])); break;
             case "send": Send(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); Host.Step(Frame); break;
             case "show": Show(Find(w[1]), w.Length > 2 ? w[2] : null); break;
             default: throw new ArgumentException("unknown command");

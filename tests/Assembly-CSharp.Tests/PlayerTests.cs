@@ -29,7 +29,7 @@ public class PlayerTests : Game
         Run("axis Vertical 1", "wait 1", "axis Vertical 0");
         Assert.InRange(Player.transform.position.z, 8.5f, 9.5f);
 
-        Run("mouse down 1500 500", "mouse drag 1700 500", "mouse drag 1900 500", "mouse up 1900 500", "wait 0.5");
+        Run("mouse down 1500 500", "wait 0.1", "mouse drag 1700 500", "wait 0.1", "mouse drag 1900 500", "wait 0.1", "mouse up 1900 500", "wait 0.5");
         Assert.InRange(Player.transform.eulerAngles.y, 1f, 179f);
 
         Place(0, 0, 20);
