@@ -26,7 +26,7 @@ public abstract class Game
     protected bool Printed(string text) => Out.ToString().Contains(text);
 
     protected static void ToMenu() => Wait(1.2f);
-    protected static void ToGame() { ToMenu(); Run("send MenuCanvas Play"); Wait(2.2f); }
+    protected static void ToGame() { ToMenu(); Run("send MenuCanvas Play"); Wait(3.2f); }
 
     protected static PlayerController Player => GameManager.Instance.player;
     protected static Shooter Shooter => GameManager.Instance.shooter;
