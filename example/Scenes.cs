@@ -80,7 +80,7 @@ public static class Scenes
     {
         if (t == typeof(AudioClip)) return Clip(name);
         if (t == typeof(Material)) return new Material(name);
-        if (t == typeof(Texture)) return new Texture2D(4, 4);
+        if (t == typeof(Texture)) return new Texture();
         if (t == typeof(Sprite)) return new Sprite();
         if (t == typeof(AudioMixer)) return new AudioMixer();
         var go = UI(name, parent, active);

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
-        public string currentState { get; private set; }
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetTrigger(string name) => parameters[name] = true;
@@ -20,9 +19,8 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetFloat(string name, float value, float dampTime, float deltaTime) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => currentState = stateName;
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
         public void SetLayerWeight(int layerIndex, float weight) => weights[layerIndex] = weight;
-        public float GetLayerWeight(int layerIndex) => weights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1 : 0;
     }
 
     public class AudioClip : Object
@@ -42,14 +40,12 @@ namespace UnityEngine
         public float volume = 1f, pitch = 1f;
         public bool loop;
         [System.NonSerialized] float playingUntil = -1;
-        public AudioClip lastOneShot { get; private set; }
         public bool isPlaying => loop ? playingUntil >= 0 : playingUntil > Time.realtime;
         public void Play() { if (clip != null) playingUntil = Time.realtime + clip.length / System.Math.Max(0.01f, System.Math.Abs(pitch)); }
         public void Stop() => playingUntil = -1;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
-            if (clip == null) { Debug.LogError("PlayOneShot was called with a null AudioClip."); return; }
-            lastOneShot = clip;
+            if (clip == null) Debug.LogError("PlayOneShot was called with a null AudioClip.");
         }
     }
 
@@ -76,7 +72,6 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture { public Texture2D(int width, int height) { } }
     public class Sprite : Object { }
     public class Material : Object
     {

@@ -77,11 +77,8 @@ namespace UnityEngine
         static Dictionary<string, object> prefs = new Dictionary<string, object>();
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => prefs[key] = value;
         public static void SetFloat(string key, float value) => prefs[key] = value;
-        public static void SetString(string key, string value) => prefs[key] = value;
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteAll() => prefs.Clear();
         public static void Save() { }
     }
@@ -101,7 +98,6 @@ namespace UnityEngine
         public static ShadowQuality shadows = ShadowQuality.All;
         static int level;
         public static void SetQualityLevel(int index) { level = index; }
-        public static int GetQualityLevel() => level;
     }
     public static class SystemInfo { public static int systemMemorySize => 4096; }
 
