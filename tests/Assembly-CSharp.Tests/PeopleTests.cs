@@ -74,19 +74,6 @@ public class PeopleTests : Game
     }
 
     [Fact]
-    public void A_head_shot_kill_says_so()
-    {
-        ToGame();
-        Select("Pistol");
-        var man = Person(0, 10);
-        man.transform.localScale = Vector3.one * 2;
-        man.health = 20;
-        Place(0, 0, 1);
-        Fire();
-        Assert.Equal("爆头", UI.actionText.text);
-    }
-
-    [Fact]
     public void Run_over_by_the_players_car_calls_police_but_not_by_traffic()
     {
         ToGame();

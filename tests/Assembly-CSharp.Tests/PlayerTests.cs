@@ -67,7 +67,7 @@ public class PlayerTests : Game
     }
 
     [Fact]
-    public void A_head_shot_does_double_damage()
+    public void A_head_shot_does_double_damage_and_a_head_shot_kill_says_so()
     {
         ToGame();
         Select("Pistol");
@@ -76,6 +76,10 @@ public class PlayerTests : Game
         Place(0, 0, 1);
         Fire();
         Assert.Equal(60, man.health);
+        Person(0, 10).health = 20;
+        Place(0, 0, 1);
+        Fire();
+        Assert.Equal("爆头", UI.actionText.text);
     }
 
     [Fact]
