@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts the program afresh: scene 0 loaded through the example's scenes, output captured.</summary>
-public abstract class Game
+public abstract class Game : System.IDisposable
 {
     protected readonly StringWriter Out = new StringWriter();
 
@@ -17,6 +17,14 @@ public abstract class Game
         System.Console.SetOut(Out);
         Scenes.Register();
         Host.LoadFirstScene();
+    }
+
+    /// <summary>No script may fail silently: the engine prints what a script threw.</summary>
+    public void Dispose()
+    {
+        System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+        Assert.DoesNotContain("Exception:", Out.ToString());
+        Assert.DoesNotContain("Error:", Out.ToString());
     }
 
     protected static void Run(params string[] lines) { foreach (var l in lines) Program.Run(l); }
