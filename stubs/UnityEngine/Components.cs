@@ -104,7 +104,7 @@ namespace UnityEngine
                 }
                 if (now == r.visible) continue;
                 r.visible = now;
-                Engine.Send(r.gameObject, now ? "OnBecameVisible" : "OnBecameInvisible", null);
+                r.gameObject.SendMessage(now ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
             }
         }
     }

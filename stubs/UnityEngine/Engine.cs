@@ -66,11 +66,6 @@ namespace UnityEngine
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
             return true;
         }
-        internal static void Send(GameObject go, string name, object arg)
-        {
-            if (!go.activeInHierarchy) return;
-            foreach (var b in go.components.OfType<MonoBehaviour>().ToArray()) CallWith(b, name, arg);
-        }
 
         internal static bool IsPending(GameObject go) => deferring > 0 && pending.Contains(go);
         internal static void BeginDefer() => deferring++;
@@ -181,10 +176,16 @@ namespace UnityEngine
 
         // ---- the frame ----
         static IEnumerable<Behaviour> Live() => components.OfType<Behaviour>().Where(b => b.isActiveAndEnabled && b.awoken).ToArray();
+        static void StartIfNeeded(Behaviour b)
+        {
+            if (b.started || !b.isActiveAndEnabled) return;
+            b.started = true;
+            Call(b, "Start");
+        }
         internal static void Step(float dt)
         {
             Time.BeginFrame(dt);
-            foreach (var b in Live()) if (!b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
+            foreach (var b in Live()) StartIfNeeded(b);
             float fixedTime = Time.deltaTime; int steps = 0;
             Time.fixedAccumulator += Time.deltaTime;
             while (Time.fixedAccumulator >= Time.fixedDeltaTime && steps++ < 20)
@@ -198,7 +199,7 @@ namespace UnityEngine
             }
             if (steps > 20) Time.fixedAccumulator = 0;
             Time.deltaTime = fixedTime;
-            foreach (var b in Live()) if (b.isActiveAndEnabled) { if (!b.started) { b.started = true; Call(b, "Start"); } Call(b, "Update"); }
+            foreach (var b in Live()) if (b.isActiveAndEnabled) { StartIfNeeded(b); Call(b, "Update"); }
             foreach (var c in components.ToArray()) if (!c.destroyed && c.go.activeInHierarchy) c.OnEngineUpdate(Time.deltaTime);
             foreach (var i in invokes.ToArray())
             {

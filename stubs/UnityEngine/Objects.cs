@@ -178,6 +178,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
+            if (!activeInHierarchy) return;
             bool received = false;
             foreach (var b in components.OfType<MonoBehaviour>().ToArray())
                 received |= Engine.CallWith(b, methodName, value);

@@ -167,36 +167,36 @@ namespace UnityEngine
             Query(layerMask).Where(c => (c.bounds.ClosestPoint(position) - position).magnitude <= radius).ToArray();
 
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-        static bool Moves(Collider c) { var rb = c.attachedRigidbody; return c is CharacterController || rb != null; }
         internal static void Contacts()
         {
-            var all = Engine.components.OfType<Collider>().Where(c => c.Live).Select(c => (c, b: c.bounds)).ToArray();
+            var all = Engine.components.OfType<Collider>().Where(c => c.Live).Select(c => (c, b: c.bounds, rb: c.attachedRigidbody)).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
-                    var (a, ab) = all[i]; var (b, bb) = all[j];
-                    if (!ab.Intersects(bb) || !(Moves(a) || Moves(b))) continue;
-                    bool sameBody = a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody;
-                    if (!sameBody && !IsAncestor(a.transform, b.transform) && !IsAncestor(b.transform, a.transform)) now.Add((a, b));
+                    var (a, ab, arb) = all[i]; var (b, bb, brb) = all[j];
+                    bool moves = arb != null || brb != null || a is CharacterController || b is CharacterController;
+                    if (!moves || !ab.Intersects(bb) || (arb != null && arb == brb)) continue;
+                    if (!IsAncestor(a.transform, b.transform) && !IsAncestor(b.transform, a.transform)) now.Add((a, b));
                 }
             foreach (var p in now.Where(p => !touching.Contains(p)).ToArray()) Message(p, "Enter");
             foreach (var p in touching.Where(p => !now.Contains(p) && p.Item1.Live && p.Item2.Live).ToArray()) Message(p, "Exit");
             touching = now;
         }
         static bool IsAncestor(Transform a, Transform b) { for (Transform t = b.parent; t != null; t = t.parent) if (t == a) return true; return false; }
+        static void Send(GameObject go, string method, object arg) => go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
         static void Message((Collider a, Collider b) p, string phase)
         {
             if (p.a.isTrigger || p.b.isTrigger)
             {
-                Engine.Send(p.a.gameObject, "OnTrigger" + phase, p.b);
-                Engine.Send(p.b.gameObject, "OnTrigger" + phase, p.a);
+                Send(p.a.gameObject, "OnTrigger" + phase, p.b);
+                Send(p.b.gameObject, "OnTrigger" + phase, p.a);
             }
             else if (phase == "Enter")
             {
                 Vector3 at = p.b.bounds.ClosestPoint(p.a.bounds.center);
-                Engine.Send(p.a.gameObject, "OnCollisionEnter", new Collision { collider = p.b, contacts = new[] { new ContactPoint { point = at, thisCollider = p.a, otherCollider = p.b } } });
-                Engine.Send(p.b.gameObject, "OnCollisionEnter", new Collision { collider = p.a, contacts = new[] { new ContactPoint { point = at, thisCollider = p.b, otherCollider = p.a } } });
+                Send(p.a.gameObject, "OnCollisionEnter", new Collision { collider = p.b, contacts = new[] { new ContactPoint { point = at, thisCollider = p.a, otherCollider = p.b } } });
+                Send(p.b.gameObject, "OnCollisionEnter", new Collision { collider = p.a, contacts = new[] { new ContactPoint { point = at, thisCollider = p.b, otherCollider = p.a } } });
             }
         }
     }

@@ -185,7 +185,7 @@ public class WorldTests : Game
         Box(-70);
         Wait(0.5f);
         Assert.True(lens.localPosition.z > -4.9f);
-        Run("send SelfieDude OnAnimatorIK");
+        Run("send Phone OpenSelfieCamera true", "send SelfieDude OnAnimatorIK");
         Assert.True(Printed("ik"));
     }
 
