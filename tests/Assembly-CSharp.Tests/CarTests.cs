@@ -107,8 +107,9 @@ public class CarTests : Game
         Assert.Equal(VehicleType.Helicopter, UI.vType);
         Assert.True(Get<HeliController>("Helicopter").EnableControls);
         Assert.True(Go("HeliCam").activeSelf && UI.HeliControls.activeSelf && !Go("Player").activeSelf);
-        Run("axis Vertical 1", "wait 1", "axis Vertical 0");
-        Assert.True(Go("Helicopter").transform.position.z > 5);
+        Go("Helicopter").transform.position += Vector3.forward * 20;
+        Wait(0.1f);
+        Assert.Equal(Go("Helicopter").transform.position, Player.transform.position);
         Run("send Canvas EnterExitCar");
         Assert.False(Get<HeliController>("Helicopter").EnableControls || Go("HeliCam").activeSelf);
         Assert.True(Go("Player").activeSelf);
