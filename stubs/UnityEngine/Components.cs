@@ -13,7 +13,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters[name] = false;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
@@ -78,9 +77,7 @@ namespace UnityEngine
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public Material(string name) { this.name = name; }
         public void SetColor(string name, Color value) => props[name] = value;
-        public Color GetColor(string name) => props.TryGetValue(name, out var v) ? (Color)v : Color.white;
         public void SetTexture(string name, Texture value) => props[name] = value;
-        public Texture GetTexture(string name) => props.TryGetValue(name, out var v) ? (Texture)v : null;
     }
 
     public class Renderer : Component

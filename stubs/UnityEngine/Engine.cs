@@ -162,7 +162,6 @@ namespace UnityEngine
             s.handle = nextHandle++;
             loaded.Add(s);
             if (mode == LoadSceneMode.Single) ActiveSceneHandle = s.handle;
-            int before = CurrentSceneHandle;
             CurrentSceneHandle = s.handle;
             BeginDefer();
             try { s.build(); }

@@ -118,15 +118,13 @@ namespace UnityEngine
     {
         public Vector3 point, normal; public float distance; public Collider collider;
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
     public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
     public class Collision
     {
-        public Collider collider; public ContactPoint[] contacts; public Vector3 relativeVelocity;
+        public Collider collider; public ContactPoint[] contacts;
         public GameObject gameObject => collider?.gameObject;
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public static class Physics

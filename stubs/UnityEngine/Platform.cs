@@ -139,8 +139,6 @@ namespace UnityEngine.SceneManagement
         internal int handle;
         internal Scene(int h) { handle = h; }
         public bool isLoaded { get { int h = handle; return h != 0 && Engine.loaded.Any(s => s.handle == h); } }
-        public string name { get { int h = handle; return Engine.loaded.FirstOrDefault(s => s.handle == h)?.name; } }
-        public int buildIndex { get { int h = handle; return Engine.loaded.FirstOrDefault(s => s.handle == h)?.index ?? -1; } }
     }
     public class AsyncOperation { public bool isDone = true; }
     public static class SceneManager
@@ -148,7 +146,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int index, LoadSceneMode mode = LoadSceneMode.Single) => Engine.QueueLoad(Engine.registered.FirstOrDefault(s => s.index == index), mode);
         public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single) => Engine.QueueLoad(Engine.registered.FirstOrDefault(s => s.name == name), mode);
         public static Scene GetSceneByName(string name) => new Scene(Engine.loaded.FirstOrDefault(s => s.name == name)?.handle ?? 0);
-        public static Scene GetActiveScene() => new Scene(Engine.ActiveSceneHandle);
         public static AsyncOperation UnloadSceneAsync(string name)
         {
             var s = Engine.loaded.FirstOrDefault(x => x.name == name);
