@@ -1,15 +1,13 @@
 using UnityEngine;
 
-public enum WeaponType
-{
+public enum WeaponType {
     Hand,
     Gun,
     Grenade,
     launcher
 }
 
-public class Weapon : MonoBehaviour
-{
+public class Weapon : MonoBehaviour {
     public WeaponType type;
     public GameObject icon;
     public bool IsLocked;
@@ -39,13 +37,11 @@ public class Weapon : MonoBehaviour
 
     Animator anim;
 
-    void Awake()
-    {
+    void Awake() {
         anim = GetComponent<Animator>();
     }
 
-    public void UpdateBulletCounter()
-    {
+    public void UpdateBulletCounter() {
         string s;
         if (type == WeaponType.Hand)
             s = string.Empty;
@@ -57,10 +53,8 @@ public class Weapon : MonoBehaviour
         UIManager.Instance.UpdateBulletCounterText(s);
     }
 
-    public void Reload()
-    {
-        if (ammo > 0 && CanShoot)
-        {
+    public void Reload() {
+        if (ammo > 0 && CanShoot) {
             CanShoot = false;
             if (anim)
                 anim.SetTrigger("Reload");
@@ -68,15 +62,12 @@ public class Weapon : MonoBehaviour
         }
     }
 
-    public void LoadMagazine()
-    {
-        if (type == WeaponType.Grenade)
-        {
+    public void LoadMagazine() {
+        if (type == WeaponType.Grenade) {
             loadedBullets = ammo > 0 ? 1 : 0;
             HideHandGrenade(ammo == 0);
         }
-        else
-        {
+        else {
             int take = Mathf.Min(magazineSize - loadedBullets, ammo);
             loadedBullets += take;
             ammo -= take;
@@ -89,21 +80,18 @@ public class Weapon : MonoBehaviour
         UpdateBulletCounter();
     }
 
-    public void ShootGunFx()
-    {
+    public void ShootGunFx() {
         if (anim)
             anim.SetTrigger("Shoot");
 
-        if (type == WeaponType.Grenade)
-        {
+        if (type == WeaponType.Grenade) {
             GameManager.Instance.SpawnGrenade(fakeNade, Camera.main.transform.forward * throwForce, explodeDelay, throwPower);
             ammo--;
             loadedBullets = 0;
             HideHandGrenade(true);
             Invoke("LoadMagazine", timeGap);
         }
-        else if (type == WeaponType.Gun)
-        {
+        else if (type == WeaponType.Gun) {
             loadedBullets--;
             if (muzzleFlash)
                 muzzleFlash.Play();
@@ -114,20 +102,17 @@ public class Weapon : MonoBehaviour
         UpdateBulletCounter();
     }
 
-    public void BulletHitTheMan(bool hitMan, ManAI man)
-    {
+    public void BulletHitTheMan(bool hitMan, ManAI man) {
         man.TakeDamage(gunDamage, transform.forward * damageForce, false);
         AudioManager.Instance.PlayGlobalAudio(AudioManager.Instance.slap);
     }
 
-    public void BulletHitTheMan(bool hitMan, Rigidbody body)
-    {
+    public void BulletHitTheMan(bool hitMan, Rigidbody body) {
         body.AddForce(transform.forward * damageForce, ForceMode.Impulse);
         AudioManager.Instance.PlayGlobalAudio(AudioManager.Instance.slap);
     }
 
-    public void HideHandGrenade(bool hide)
-    {
+    public void HideHandGrenade(bool hide) {
         if (fakeNade != null)
             fakeNade.gameObject.SetActive(!hide);
     }
