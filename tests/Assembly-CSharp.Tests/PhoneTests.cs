@@ -147,6 +147,7 @@ public class PhoneTests : Game
         Assert.InRange(UI.slowMoSlider.fillAmount, 0.1f, 0.9f);
         Wait(15);
         Assert.False(FxManager.Instance.IsSlowMo);
+        Assert.Equal(sensitivity, look.sensitivity);
         Assert.Equal(1f, Time.timeScale);
         float empty = UI.slowMoSlider.fillAmount;
         Wait(2);
