@@ -67,13 +67,13 @@ public class ShopTests : Game
     public void Buy_a_weapon_ammo_and_a_property_save_and_have_them_back_at_the_next_start()
     {
         ToGame();
-        Bank.Instance.MyMoney = 3000;
+        Bank.Instance.MyMoney = 3500;
         Place(-20, 0);
         Wait(0.2f);
         Assert.True(UI.weaponBuyButton.activeSelf);
         Run("key F");
         Assert.False(Shooter.Guns[2].IsLocked);
-        Assert.Equal(2500, Bank.Instance.MyMoney);
+        Assert.Equal(3000, Bank.Instance.MyMoney);
 
         Select("Pistol");
         Place(-15, 0);
@@ -81,7 +81,7 @@ public class ShopTests : Game
         Assert.True(UI.ammoButton.activeSelf);
         Run("key F");
         Assert.Equal(60, Shooter.Guns[1].ammo);
-        Assert.Equal(2450, Bank.Instance.MyMoney);
+        Assert.Equal(2950, Bank.Instance.MyMoney);
         Assert.Equal("10/60", UI.bulletCountText.text);
 
         Place(-25, 0);
@@ -89,14 +89,17 @@ public class ShopTests : Game
         Assert.True(UI.garageBtn.activeSelf);
         Run("send Canvas BuyProperty");
         Assert.False(Go("PropertyLock").activeSelf);
-        Assert.Equal(450, Bank.Instance.MyMoney);
+        Assert.Equal(950, Bank.Instance.MyMoney);
 
         Run("send Canvas SaveGame");
         Assert.True(UI.GetComponent<Animator>().GetBool("ShowMsg"));
         SceneManager.LoadScene(2);
         Wait(0.5f);
-        Assert.Equal(450, Bank.Instance.MyMoney);
         Assert.False(Shooter.Guns[2].IsLocked);
+        Place(-20, 0);
+        Wait(0.2f);
+        Run("key F");
+        Assert.Equal(950, Bank.Instance.MyMoney);
         Assert.Equal(60, Shooter.Guns[1].ammo);
         Assert.False(Go("PropertyLock").activeSelf);
         Assert.DoesNotContain(Host.Objects, o => o.GetComponent<PropertyDealer>());

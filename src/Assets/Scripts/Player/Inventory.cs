@@ -1,7 +1,6 @@
 using UnityEngine;
 
-public class Inventory : MonoBehaviour
-{
+public class Inventory : MonoBehaviour {
     public static Inventory Instance;
 
     public Bank bank;
@@ -9,33 +8,33 @@ public class Inventory : MonoBehaviour
     public PropertyDealer[] properties;
     public int ammoPrice = 50;
 
-    void Awake()
-    {
+    void Awake() {
         Instance = this;
         LoadGame();
     }
 
-    void LoadGame()
-    {
+    void LoadGame() {
         bank.MyMoney = PlayerPrefs.GetInt(MyPlayerPrefs.Money, bank.MyMoney);
 
-        for (int i = 0; i < shooter.Guns.Length; i++)
-        {
+        for (int i = 0; i < shooter.Guns.Length; i++) {
             Weapon gun = shooter.Guns[i];
             gun.IsLocked = PlayerPrefs.GetInt(MyPlayerPrefs.GunLocked + i, gun.IsLocked ? 1 : 0) == 1;
             gun.ammo = PlayerPrefs.GetInt(MyPlayerPrefs.GunAmmo + i, gun.ammo);
             gun.loadedBullets = PlayerPrefs.GetInt(MyPlayerPrefs.GunLoaded + i, gun.loadedBullets);
         }
 
-        foreach (PropertyDealer property in properties)
-        {
+        foreach (GunId stand in FindObjectsOfType<GunId>()) {
+            if (!shooter.Guns[stand.id].IsLocked)
+                stand.bought = true;
+        }
+
+        foreach (PropertyDealer property in properties) {
             if (PlayerPrefs.GetInt(MyPlayerPrefs.Property + property.propertyId, 0) == 1)
                 property.bought = true;
         }
     }
 
-    public void BuyGun(GunId gunId)
-    {
+    public void BuyGun(GunId gunId) {
         if (Bank.Instance.MyMoney < gunId.price)
             return;
 
@@ -47,8 +46,7 @@ public class Inventory : MonoBehaviour
         ProgressManager.Instance.ReportGunPurchase(gun.name);
     }
 
-    public void BuyAmmo()
-    {
+    public void BuyAmmo() {
         if (Bank.Instance.MyMoney < ammoPrice)
             return;
 
@@ -65,8 +63,7 @@ public class Inventory : MonoBehaviour
         AudioManager.Instance.PlayGlobalAudio(AudioManager.Instance.cash);
     }
 
-    public void BuyProperty()
-    {
+    public void BuyProperty() {
         GameObject inView = GameManager.Instance.player.gb.GetObjectInView();
         PropertyDealer dealer = inView != null ? inView.GetComponent<PropertyDealer>() : null;
         if (dealer == null || Bank.Instance.MyMoney < dealer.price)
@@ -76,20 +73,17 @@ public class Inventory : MonoBehaviour
         dealer.UnlockProperty();
     }
 
-    public void SaveGameAll()
-    {
+    public void SaveGameAll() {
         PlayerPrefs.SetInt(MyPlayerPrefs.Money, Bank.Instance.MyMoney);
 
-        for (int i = 0; i < shooter.Guns.Length; i++)
-        {
+        for (int i = 0; i < shooter.Guns.Length; i++) {
             Weapon gun = shooter.Guns[i];
             PlayerPrefs.SetInt(MyPlayerPrefs.GunLocked + i, gun.IsLocked ? 1 : 0);
             PlayerPrefs.SetInt(MyPlayerPrefs.GunAmmo + i, gun.ammo);
             PlayerPrefs.SetInt(MyPlayerPrefs.GunLoaded + i, gun.loadedBullets);
         }
 
-        foreach (PropertyDealer property in properties)
-        {
+        foreach (PropertyDealer property in properties) {
             if (property && property.bought)
                 PlayerPrefs.SetInt(MyPlayerPrefs.Property + property.propertyId, 1);
         }
