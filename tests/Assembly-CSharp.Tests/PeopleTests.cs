@@ -16,7 +16,7 @@ public class PeopleTests : Game
         Assert.NotEqual(from, man.position);
         Assert.All(AIManager.Instance.alivePeople, p => Assert.Contains(p.GetComponent<ManAI>().Headwear.Concat(p.GetComponent<ManAI>().Costumes), g => g.activeSelf));
         Assert.True(Get<Animator>("IdleMobile").GetBool("UseMobile"));
-        Assert.False(Get<NavMeshAgent>("IdleSit").enabled && Get<Animator>("IdleSit").GetBool("SitNAim") == false);
+        Assert.True(Get<Animator>("IdleSit").GetBool("SitNAim") && Get<NavMeshAgent>("IdleSit").speed == 0);
         Assert.True(Get<Animator>("IdleAngry").GetBool("Angry"));
         Assert.InRange(Get<Animator>("IdleDancer").GetInteger("Dance"), 1, 8);
 

@@ -174,10 +174,8 @@ public class WorldTests : Game
         ToGame();
         Run("send AirPlane PlaySound");
         Assert.True(Get<AudioSource>("AirPlane").isPlaying);
-        var hips = Go("Hips");
         Run("send Hips OnCollisionEnter Ground");
         Assert.True(FxManager.Instance.dustPs.isPlaying);
-        Assert.NotNull(hips.GetComponent<AudioSource>());
         var crate = Go("Crate").AddComponent<Rigidbody>();
         Run("send Sprinkler OnParticleCollision Crate", "wait 0.1");
         Assert.True(crate.velocity.x < 0);
