@@ -1,5 +1,6 @@
 // The start: registers the scenes, loads scene 0 and runs frames of 1/30 s, reading commands from standard input
-// until "quit" or its end. Debug.Log lines and every UI text change are printed.
+// until "quit", its end or the game's Application.Quit; PlayerPrefs are saved then, as Unity does on quitting.
+// Debug.Log lines and every UI text change are printed.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -18,11 +19,12 @@ public static class Program
         Scenes.Register();
         Host.LoadFirstScene();
         string line;
-        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+        while (!Application.quitting && (line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
             try { Run(line.Trim()); }
             catch (Exception e) { Console.WriteLine("Bad command '" + line.Trim() + "': " + e.Message); }
         }
+        PlayerPrefs.Save();
     }
 
     /// <summary>One command: wait, key, axis, mouse, send or show.</summary>

@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             objects.Clear(); components.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear(); pending.Clear();
             deferring = 0; registered.Clear(); loaded.Clear(); loads.Clear(); ActiveSceneHandle = CurrentSceneHandle = 0;
-            Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Physics.gravity = new Vector3(0, -9.81f, 0); Physics.touching.Clear();
+            Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Physics.gravity = new Vector3(0, -9.81f, 0); Physics.touching.Clear();
             Application.Reset(); RemoteSettings.values.Clear(); Purchasing.StandardPurchasingModule.Reset();
         }
 

@@ -1,7 +1,9 @@
 // Stand-in for Unity's platform services (Time, Input, Debug, PlayerPrefs, Screen, QualitySettings, SystemInfo,
-// Application, Cursor, RenderSettings, ScreenCapture, RemoteSettings, SceneManager, Analytics): plain, in memory.
+// Application, Cursor, RenderSettings, ScreenCapture, RemoteSettings, SceneManager, Analytics): plain, in memory but for
+// PlayerPrefs, kept in a file as on the device.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine
@@ -9,20 +11,19 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         internal static float fixedAccumulator;
         internal static float realtime;
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = fixedAccumulator = realtime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
-        internal static void BeginFrame(float dt) { frameCount++; unscaledDeltaTime = dt; realtime += dt; deltaTime = dt * timeScale; time += deltaTime; }
+        internal static void Reset() { deltaTime = time = fixedAccumulator = realtime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
+        internal static void BeginFrame(float dt) { frameCount++; realtime += dt; deltaTime = dt * timeScale; time += deltaTime; }
     }
 
     public enum KeyCode { None, Escape, F, C, Tab, Space }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch { public Vector2 position; public Vector2 deltaPosition; public TouchPhase phase; public int fingerId; }
+    public struct Touch { public Vector2 position; public Vector2 deltaPosition; public TouchPhase phase; }
     public class Gyroscope { public Quaternion attitude = Quaternion.identity; }
 
     public static class Input
@@ -72,15 +73,36 @@ namespace UnityEngine
         public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 
+    /// <summary>Kept in a file under persistentDataPath, as on the device: read at first use, written by Save (the host
+    /// also saves when the program ends). After Host.Reset (a test) they start empty and never touch the file.</summary>
     public static class PlayerPrefs
     {
-        static Dictionary<string, object> prefs = new Dictionary<string, object>();
-        public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void SetFloat(string key, float value) => prefs[key] = value;
-        public static void DeleteAll() => prefs.Clear();
-        public static void Save() { }
+        static Dictionary<string, object> prefs;
+        static bool kept = true;
+        static string FilePath => System.IO.Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+        static Dictionary<string, object> Prefs => prefs ??= Read();
+        static Dictionary<string, object> Read()
+        {
+            var d = new Dictionary<string, object>();
+            if (!System.IO.File.Exists(FilePath)) return d;
+            foreach (var line in System.IO.File.ReadAllLines(FilePath))
+            {
+                string[] w = line.Split('\t');
+                if (w.Length == 3) d[w[0]] = w[1] == "int" ? int.Parse(w[2], CultureInfo.InvariantCulture) : (object)float.Parse(w[2], CultureInfo.InvariantCulture);
+            }
+            return d;
+        }
+        internal static void Reset() { prefs = new Dictionary<string, object>(); kept = false; }
+        public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0) => Prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+        public static void SetInt(string key, int value) => Prefs[key] = value;
+        public static void SetFloat(string key, float value) => Prefs[key] = value;
+        public static void Save()
+        {
+            if (!kept || prefs == null) return;
+            System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+            System.IO.File.WriteAllLines(FilePath, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : "float") + "\t" + ((IFormattable)p.Value).ToString(null, CultureInfo.InvariantCulture)));
+        }
     }
 
     public struct Resolution { public int width, height; }
@@ -140,7 +162,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(int h) { handle = h; }
         public bool isLoaded { get { int h = handle; return h != 0 && Engine.loaded.Any(s => s.handle == h); } }
     }
-    public class AsyncOperation { public bool isDone = true; }
+    public class AsyncOperation { }
     public static class SceneManager
     {
         public static void LoadScene(int index, LoadSceneMode mode = LoadSceneMode.Single) => Engine.QueueLoad(Engine.registered.FirstOrDefault(s => s.index == index), mode);
