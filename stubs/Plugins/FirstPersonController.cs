@@ -1,5 +1,5 @@
 // Stand-in for Unity Standard Assets' FirstPersonController: walks the CharacterController from the joystick axes
-// at its walk speed times inverseDirection, with gravity.
+// at its walk speed, with gravity. inverseDirection is the game's to set (the selfie camera); it does not reverse walking.
 using CnControls;
 using UnityEngine;
 
@@ -23,7 +23,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
             Vector3 move = transform.forward * CnInputManager.GetAxis("Vertical") + transform.right * CnInputManager.GetAxis("Horizontal");
             if (move.magnitude > 1) move = move.normalized;
             m_FallSpeed = m_CharacterController.isGrounded ? 0f : m_FallSpeed + Physics.gravity.y * Time.fixedDeltaTime;
-            m_CharacterController.Move((move * m_WalkSpeed * inverseDirection + Vector3.up * m_FallSpeed) * Time.fixedDeltaTime);
+            m_CharacterController.Move((move * m_WalkSpeed + Vector3.up * m_FallSpeed) * Time.fixedDeltaTime);
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics (not PhysX): colliders as world-aligned bounds, rigidbodies moved by their velocity with
-// gravity down to the ground at y = 0, raycasts and overlaps, trigger and collision enter/exit messages each fixed step.
+// gravity down to the ground at y = 0, raycasts and overlaps, trigger enter/exit and collision enter messages each fixed step
+// (a collision only where one of the two is a non-kinematic body, as in Unity).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +11,6 @@ namespace UnityEngine
     {
         public Vector3 center, extents;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2; }
-        public Vector3 size => extents * 2;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
         public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
@@ -26,7 +26,7 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         public Vector3 center;
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
         protected abstract Vector3 LocalSize { get; }
         public Bounds bounds
         {
@@ -48,21 +48,18 @@ namespace UnityEngine
     public class SphereCollider : Collider { public float radius = 0.5f; protected override Vector3 LocalSize => Vector3.one * radius * 2; }
     public class CapsuleCollider : Collider
     {
-        public float radius = 0.5f, height = 2f; public int direction = 1;
-        protected override Vector3 LocalSize { get { Vector3 s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return s; } }
+        public float height = 2f;
+        protected override Vector3 LocalSize => new Vector3(1, Math.Max(height, 1), 1);
     }
     public class CharacterController : Collider
     {
-        public float radius = 0.5f, height = 2f;
         public bool isGrounded { get; private set; }
-        protected override Vector3 LocalSize => new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2);
-        public Vector3 velocity { get; private set; }
+        protected override Vector3 LocalSize => new Vector3(1, 2, 1);
         public CollisionFlags Move(Vector3 motion)
         {
             Vector3 p = transform.position + motion;
             isGrounded = p.y <= 0f;
             if (isGrounded) p.y = 0f;
-            velocity = Time.deltaTime > 0 ? (p - transform.position) / Time.deltaTime : Vector3.zero;
             transform.position = p;
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
@@ -94,6 +91,9 @@ namespace UnityEngine
         internal override void OnEngineFixedStep(float dt)
         {
             if (isKinematic) return;
+            // a Fixed or Spring joint keeps the body at its connected body until the joint is destroyed; its velocity waits for the release
+            Joint joint = GetComponents<Joint>().FirstOrDefault(j => j.connectedBody && !(j is CharacterJoint));
+            if (joint != null) { transform.position = joint.connectedBody.position + joint.connectedAnchor; return; }
             if (useGravity) velocity += Physics.gravity * dt;
             Vector3 p = transform.position + velocity * dt;
             if (p.y <= 0f)
@@ -116,15 +116,13 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point, normal; public float distance; public Collider collider;
+        public Vector3 point, normal; public Collider collider;
         public Transform transform => collider?.transform;
     }
-    public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+    public struct ContactPoint { public Vector3 point; public Collider otherCollider; }
     public class Collision
     {
         public Collider collider; public ContactPoint[] contacts;
-        public GameObject gameObject => collider?.gameObject;
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -155,7 +153,7 @@ namespace UnityEngine
                 if (miss || axis < 0 || tmin > best) continue;
                 best = tmin; any = true;
                 Vector3 n = Vector3.zero; n[axis] = -Math.Sign(d[axis]);
-                hitInfo = new RaycastHit { point = origin + d * tmin, normal = n, distance = tmin, collider = c };
+                hitInfo = new RaycastHit { point = origin + d * tmin, normal = n, collider = c };
             }
             return any;
         }
@@ -174,7 +172,8 @@ namespace UnityEngine
                 {
                     var (a, ab, arb) = all[i]; var (b, bb, brb) = all[j];
                     bool moves = arb != null || brb != null || a is CharacterController || b is CharacterController;
-                    if (!moves || !ab.Intersects(bb) || (arb != null && arb == brb)) continue;
+                    bool dynamic = arb != null && !arb.isKinematic || brb != null && !brb.isKinematic;
+                    if (!moves || !a.isTrigger && !b.isTrigger && !dynamic || !ab.Intersects(bb) || (arb != null && arb == brb)) continue;
                     if (!IsAncestor(a.transform, b.transform) && !IsAncestor(b.transform, a.transform)) now.Add((a, b));
                 }
             foreach (var p in now.Where(p => !touching.Contains(p)).ToArray()) Message(p, "Enter");
@@ -193,8 +192,8 @@ namespace UnityEngine
             else if (phase == "Enter")
             {
                 Vector3 at = p.b.bounds.ClosestPoint(p.a.bounds.center);
-                Send(p.a.gameObject, "OnCollisionEnter", new Collision { collider = p.b, contacts = new[] { new ContactPoint { point = at, thisCollider = p.a, otherCollider = p.b } } });
-                Send(p.b.gameObject, "OnCollisionEnter", new Collision { collider = p.a, contacts = new[] { new ContactPoint { point = at, thisCollider = p.b, otherCollider = p.a } } });
+                Send(p.a.gameObject, "OnCollisionEnter", new Collision { collider = p.b, contacts = new[] { new ContactPoint { point = at, otherCollider = p.b } } });
+                Send(p.b.gameObject, "OnCollisionEnter", new Collision { collider = p.a, contacts = new[] { new ContactPoint { point = at, otherCollider = p.a } } });
             }
         }
     }
