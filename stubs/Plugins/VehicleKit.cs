@@ -30,19 +30,15 @@ public class VehicleBalance : MonoBehaviour { }
 
 public class FlipControl : MonoBehaviour
 {
-    public bool rotationControl = true;
-    public void EnabeRC(bool on) { rotationControl = on; }
+    public void EnabeRC(bool on) { }
 }
 
 public class Wheel : MonoBehaviour
 {
-    public float radius = 0.5f;
     public bool deflated;
     public void Deflate()
     {
-        if (deflated) return;
         deflated = true;
-        radius *= 0.5f;
     }
 }
 
@@ -50,7 +46,7 @@ public class StuntDetect : MonoBehaviour
 {
     public string stuntString = "";
     public bool drifting, dejaVu;
-    public float score;
+    float score;
     float airTime;
 
     public void ResetScore() { score = 0; airTime = 0; stuntString = ""; }
@@ -132,13 +128,11 @@ public class BasicCameraInput : MonoBehaviour
 public class CameraControl : MonoBehaviour
 {
     public Transform target;
-    public Transform firstPersonTarget;
     public float distance = 6f, height = 2.5f;
 
     public void SetTargets(Transform car, Transform firstPerson)
     {
         target = car;
-        firstPersonTarget = firstPerson;
     }
 
     void LateUpdate()

@@ -37,9 +37,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f;
-        public bool loop;
         [System.NonSerialized] float playingUntil = -1;
-        public bool isPlaying => loop ? playingUntil >= 0 : playingUntil > Time.realtime;
+        public bool isPlaying => playingUntil > Time.realtime;
         public void Play() { if (clip != null) playingUntil = Time.realtime + clip.length / System.Math.Max(0.01f, System.Math.Abs(pitch)); }
         public void Stop() => playingUntil = -1;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
@@ -51,11 +50,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [System.NonSerialized] float playingUntil = -1;
-        public float duration => 5f;
         public float playbackSpeed = 1f;
         public bool isPlaying => playingUntil > Time.time;
-        public void Play() => playingUntil = Time.time + duration / System.Math.Max(0.01f, playbackSpeed);
-        public void Stop() => playingUntil = -1;
+        public void Play() => playingUntil = Time.time + 5f / System.Math.Max(0.01f, playbackSpeed);
     }
 
     public class Camera : Behaviour
@@ -84,9 +81,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material[] materials = new Material[0];
-        public Material material { get => materials.FirstOrDefault(); set => materials = new[] { value }; }
         [System.NonSerialized] bool visible;
-        public bool isVisible => visible;
         internal static void UpdateVisibility()
         {
             Camera cam = Camera.main;

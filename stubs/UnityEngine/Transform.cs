@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform and RectTransform: a parent/child hierarchy with local position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [System.NonSerialized] internal Vector3 lp;
         [System.NonSerialized] internal Quaternion lr = Quaternion.identity;
@@ -14,9 +13,7 @@ namespace UnityEngine
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {

@@ -24,16 +24,15 @@ namespace UnityEngine.Purchasing
         void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
     }
 
-    public class ProductDefinition { public string id; public ProductType type; }
+    public class ProductDefinition { public string id; }
     public class ProductMetadata { public string localizedPriceString; }
     public class Product
     {
-        public ProductDefinition definition; public ProductMetadata metadata; public bool availableToPurchase = true;
+        public ProductDefinition definition; public ProductMetadata metadata;
     }
     public class ProductCollection
     {
         internal List<Product> list = new List<Product>();
-        public Product[] all => list.ToArray();
         public Product WithID(string id) => list.FirstOrDefault(p => p.definition.id == id);
     }
     public class PurchaseEventArgs { public Product purchasedProduct { get; internal set; } }
@@ -53,7 +52,7 @@ namespace UnityEngine.Purchasing
         public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new ConfigurationBuilder { module = module };
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.list.Add(new Product { definition = new ProductDefinition { id = id, type = type }, metadata = new ProductMetadata { localizedPriceString = "$0.01" } });
+            products.list.Add(new Product { definition = new ProductDefinition { id = id }, metadata = new ProductMetadata { localizedPriceString = "$0.01" } });
             return this;
         }
     }
