@@ -116,7 +116,12 @@ public class MenuTests : Game
         Run("send MenuCanvas Exit");
         Assert.False(Application.quitting);
         Loader.Instance.IsLoading = false;
-        Run("send MenuCanvas Exit", "send MenuCanvas OpenTwitter", "send MenuCanvas OpenYT", "send MenuCanvas OpenInstagram", "send MenuCanvas OpenPrivacy");
+        Run("send MenuCanvas OpenTwitter", "send MenuCanvas OpenYT", "send MenuCanvas OpenInstagram", "send MenuCanvas OpenPrivacy");
+        Assert.Equal(4, Out.ToString().Split('\n').Count(l => l.StartsWith("OpenURL https://")));
+
+        Host.Reset();
+        System.Console.SetIn(new System.IO.StringReader("wait 1.2\nsend MenuCanvas Exit\nsend MenuCanvas OpenYT\n"));
+        Program.Main();
         Assert.True(Application.quitting);
         Assert.Equal(4, Out.ToString().Split('\n').Count(l => l.StartsWith("OpenURL https://")));
     }

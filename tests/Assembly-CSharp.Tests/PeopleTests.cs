@@ -32,7 +32,7 @@ public class PeopleTests : Game
     public void A_hurt_person_ducks_runs_or_fights_back()
     {
         ToGame();
-        var reactions = AIManager.Instance.alivePeople.Take(12).Select(p =>
+        var reactions = AIManager.Instance.alivePeople.ToList().Select(p =>
         {
             var m = p.GetComponent<ManAI>();
             m.TakeDamage(10, Vector3.zero, false);
@@ -44,7 +44,7 @@ public class PeopleTests : Game
         Assert.True(fighter.hitTrigger.activeSelf);
         fighter.transform.position = Player.transform.position + Vector3.forward;
         Wait(0.1f);
-        fighter.SendMessage("ApplyDamage");
+        Host.Send(fighter.gameObject, "ApplyDamage");
         Assert.True(fighter.GetComponent<Animator>().GetBool("HitPlayer"));
         Assert.Equal(100 - fighter.damage, Player.health);
     }
@@ -78,13 +78,13 @@ public class PeopleTests : Game
     {
         ToGame();
         var man = Person(60, 60);
-        man.SendMessage("OnTriggerEnter", Go("TrafficBody").GetComponent<Collider>());
+        Host.Send(man.gameObject, "OnTriggerEnter", Go("TrafficBody").GetComponent<Collider>());
         Assert.True(man.health == 100 && !man.bodies[0].isKinematic);
         Assert.Equal(0, GameManager.Instance.wantedLevel);
 
         EnterCar("Car");
         var other = Person(60, 60);
-        other.SendMessage("OnTriggerEnter", Go("Car").GetComponentInChildren<Collider>());
+        Host.Send(other.gameObject, "OnTriggerEnter", Go("Car").GetComponentInChildren<Collider>());
         Assert.False(other.bodies[0].isKinematic);
         Assert.Equal(1, GameManager.Instance.wantedLevel);
     }
@@ -118,7 +118,7 @@ public class PeopleTests : Game
         cop.transform.position = new Vector3(0, 0, 1.5f);
         Wait(0.1f);
         Assert.True(cop.GetComponent<Animator>().GetBool("HitPlayer"));
-        cop.SendMessage("ApplyDamage");
+        Host.Send(cop.gameObject, "ApplyDamage");
         Assert.True(Player.health < 100);
 
         EnterCar("Car");
@@ -141,7 +141,7 @@ public class PeopleTests : Game
         shooter.transform.position = new Vector3(0, 0, 15);
         Wait(1.1f);
         Run("send Police(Clone) Shoot");
-        Object.FindObjectsOfType<ManAI>().Where(p => p.IsShooter).ToList().ForEach(p => p.SendMessage("Shoot"));
+        Object.FindObjectsOfType<ManAI>().Where(p => p.IsShooter).ToList().ForEach(p => Host.Send(p.gameObject, "Shoot"));
         Assert.True(Player.health < 100);
 
         police[0].Die(Vector3.zero, true, false);

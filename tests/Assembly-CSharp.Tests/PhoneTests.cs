@@ -95,6 +95,8 @@ public class PhoneTests : Game
         Run("send Phone ShowShareScreen false", "send Phone OpenSelfieCamera false");
         Assert.False(Go("SelfieDude").activeSelf || UI.selfieUi.activeSelf);
         Assert.Equal(9f, Player.controller.GetSpeed());
+        Run("wait 0.5");
+        Assert.True(Player.transform.position.z > 3);
     }
 
     [Fact]

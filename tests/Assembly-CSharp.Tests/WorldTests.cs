@@ -68,10 +68,13 @@ public class WorldTests : Game
         Wait(0.2f);
         Run("key F");
         Assert.True(Player.gb.IsGrabbing);
-        Assert.NotNull(Go("Crate").GetComponent<SpringJoint>());
-        Run("key F");
+        Run("axis Vertical -1", "wait 0.5", "axis Vertical 0", "wait 1");
+        Assert.Equal(Go("GrabBody").transform.position, Go("Crate").transform.position);
+        Fire();
+        Run("key F", "wait 0.3");
         Assert.False(Player.gb.IsGrabbing);
         Assert.Null(Go("Crate").GetComponent<SpringJoint>());
+        Assert.True(Go("Crate").transform.position.z > Go("GrabBody").transform.position.z + 3);
         Assert.Contains(GameManager.Instance.grabRbs, r => r.gameObject == Go("Crate"));
         Place(0, 100);
         Wait(9);
@@ -174,6 +177,7 @@ public class WorldTests : Game
         ToGame();
         Run("send AirPlane PlaySound");
         Assert.True(Get<AudioSource>("AirPlane").isPlaying);
+        Assert.False(FxManager.Instance.dustPs.isPlaying);
         Run("send Hips OnCollisionEnter Ground");
         Assert.True(FxManager.Instance.dustPs.isPlaying);
         var crate = Go("Crate").AddComponent<Rigidbody>();
