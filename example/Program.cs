@@ -27,7 +27,7 @@ public static class Program
         PlayerPrefs.Save();
     }
 
-    /// <summary>One command: wait, key, axis, mouse, send or show.</summary>
+    /// <summary>One command: wait, key, axis, mouse, send, set, remote or show.</summary>
     public static void Run(string line)
     {
         if (line.Length == 0 || line.StartsWith("#")) return;
@@ -36,9 +36,11 @@ public static class Program
         {
             case "wait": Host.Run(Number(w[1]), Frame); break;
             case "key": Host.PressKey(Enum.Parse<KeyCode>(w[1], true)); Host.Step(Frame); break;
-            case "axis": Host.SetAxis(w[1], Number(w[2])); break;
+            case "axis": Host.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)), Number(w[^1])); break;
             case "mouse": Host.Mouse(w[1], Number(w[2]), Number(w[3])); break;
             case "send": Send(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); Host.Step(Frame); break;
+            case "set": Set(Find(w[1]), w[2], string.Join(" ", w.Skip(3))); Host.Step(Frame); break;
+            case "remote": Host.SetRemoteSetting(w[1], string.Join(" ", w.Skip(2))); break;
             case "show": Show(Find(w[1]), w.Length > 2 ? w[2] : null); break;
             default: throw new ArgumentException("unknown command");
         }
@@ -74,6 +76,23 @@ public static class Program
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 
+    /// <summary>The component (or the GameObject) and its field or property named "Component.member".</summary>
+    static (object target, MemberInfo member) Member(GameObject go, string path)
+    {
+        string[] cm = path.Split('.');
+        object target = cm[0] == "GameObject" ? go : go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == cm[0]);
+        Type t = target.GetType();
+        return (target, (MemberInfo)t.GetField(cm[1], Members) ?? t.GetProperty(cm[1], Members));
+    }
+
+    /// <summary>Sets a field, or a property through its setter, so a Toggle, Slider or InputField fires onValueChanged as a player's input would.</summary>
+    static void Set(GameObject go, string path, string arg)
+    {
+        var (target, m) = Member(go, path);
+        if (m is FieldInfo f) f.SetValue(target, Convert(arg, f.FieldType));
+        else ((PropertyInfo)m).SetValue(target, Convert(arg, ((PropertyInfo)m).PropertyType));
+    }
+
     static void Show(GameObject go, string member)
     {
         if (member == null)
@@ -81,10 +100,8 @@ public static class Program
             Console.WriteLine(go.name + ": active=" + go.activeInHierarchy + " position=" + go.transform.position);
             return;
         }
-        string[] cm = member.Split('.');
-        object target = cm[0] == "GameObject" ? go : go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == cm[0]);
-        Type t = target.GetType();
-        object v = t.GetField(cm[1], Members) != null ? t.GetField(cm[1], Members).GetValue(target) : t.GetProperty(cm[1], Members).GetValue(target);
+        var (target, m) = Member(go, member);
+        object v = m is FieldInfo f ? f.GetValue(target) : ((PropertyInfo)m).GetValue(target);
         Console.WriteLine(go.name + "." + member + " = " + (v is IEnumerable e && !(v is string) ? string.Join(", ", e.Cast<object>()) : v));
     }
 }
