@@ -315,6 +315,7 @@ public static class Scenes
         ui.mapZSlider.minValue = 1; ui.mapZSlider.maxValue = 20;
         ui.heightSlider = UI("heightSlider", ui.CarControls.transform, false);
         ui.hoverSlider = ui.heightSlider.AddComponent<Slider>();
+        ui.hoverSlider.onValueChanged.AddListener(v => ui.OnHoverChanged());
         ui.actionMsgs = new[] { "Wasted him!", "Nice one!", "Boom!" };
         ui.gameOverMsgs = new[] { "Wasted", "Game over" };
         Fill(ui, "moneyButton", "weaponBuyButton", "ammoButton", "driveButton", "nosButton", "grabBtn", "doorBtn", "garageBtn", "slowMoTxt",
@@ -322,7 +323,9 @@ public static class Scenes
 
         var phone = UI("Phone", canvas.transform);
         phone.AddComponent<ShareImage>();
-        Fill(phone.AddComponent<IDude>(), "carApp", "coinApp", "cheatApp", "viewPic");
+        var dudeApp = phone.AddComponent<IDude>();
+        Fill(dudeApp, "carApp", "coinApp", "cheatApp", "viewPic");
+        ui.camSLider.onValueChanged.AddListener(v => dudeApp.SetCamZoom());
 
         // vehicles in the world
         Car("Car", null, 6, -6, 0, false, false, false);
@@ -414,11 +417,13 @@ public static class Scenes
         var basket = Obj("BasketballGame", null, -80, 0, 40, "Untagged", false);
         var baller = Obj("BasketBaller", basket.transform, 0, 0, 0);
         baller.AddComponent<Animator>();
-        Box(baller, 1, 1, 1, true, 3);
+        Box(baller, 1, 1, 1, true, 3).center = new Vector3(0, 3, 3); // the hoop, 4 m ahead of the ball and 2 m up
         var bb = baller.AddComponent<BasketBaller>();
-        var ball = Obj("Basketball", basket.transform, 0, 1, 2, "Phzx");
+        bb.power = 144;
+        var ball = Obj("Basketball", basket.transform, 0, 1, -1, "Phzx");
         bb.ball = ball.AddComponent<Rigidbody>();
         bb.ball.isKinematic = true;
+        bb.ball.mass = 0.6f;
         ball.AddComponent<SphereCollider>().radius = 0.12f;
         bb.cheerGuy = Obj("CheerGuy", basket.transform).AddComponent<Animator>();
         var bbCam = Obj("BasketCam", basket.transform, 0, 1.6f, -2);
@@ -446,7 +451,7 @@ public static class Scenes
         var p = Obj(name, parent, 0, 0, 0, "PPL");
         p.AddComponent<NavMeshAgent>();
         p.AddComponent<Animator>();
-        var cap = p.AddComponent<CapsuleCollider>(); cap.center = new Vector3(0, 1, 0);
+        var cap = p.AddComponent<CapsuleCollider>(); cap.center = new Vector3(0, 1.4f, 0); cap.height = 2.8f;
         p.AddComponent<AudioSource>();
         var m = p.AddComponent<ManAI>();
         m.IsPolice = police; m.Randomise = !police;
@@ -465,6 +470,7 @@ public static class Scenes
         body.AddComponent<SkinnedMeshRenderer>().materials = new[] { new Material("Skin") };
         body.AddComponent<Culler>().root = hips.transform;
         var trigger = Obj(police ? "PoliceTrigger" : "HitTrigger", p.transform, 0, 0, 0, "Untagged", police);
+        trigger.layer = 2;
         var ts = trigger.AddComponent<SphereCollider>(); ts.isTrigger = true; ts.radius = 1.5f; ts.center = new Vector3(0, 1, 0.8f);
         trigger.AddComponent<PoliceTrigger>();
         if (police)
@@ -501,6 +507,7 @@ public static class Scenes
         if (follow) car.AddComponent<FollowAI>();
         Box(Obj("Body", car.transform, 0, 0, 0, "Car"), 2, 1.5f, 4, true, 0.75f);
         Box(Obj("Door", car.transform, -1.5f, 1, 0, "CDoor"), 1, 2, 2, true);
+        Box(Obj("DoorRight", car.transform, 1.5f, 1, 0, "CDoor"), 1, 2, 2, true);
         var w = Obj("WheelRL", car.transform, -1.3f, 0.9f, -1.5f, "Wheel");
         Box(w, 0.6f, 1.8f, 1);
         w.AddComponent<Wheel>();
