@@ -64,8 +64,7 @@ public class CarTests : Game
         EnterCar("HoverCar");
         Assert.True(UI.heightSlider.activeSelf);
         Assert.Equal(5, UI.hoverSlider.maxValue);
-        UI.hoverSlider.value = 3;
-        Run("send Canvas OnHoverChanged");
+        Run("set heightSlider Slider.value 3");
         Assert.All(Go("HoverCar").GetComponentsInChildren<HoverWheel>(), w => Assert.Equal(3f, w.hoverDistance));
         Run("send Canvas EnterExitCar");
         Assert.False(UI.heightSlider.activeSelf);

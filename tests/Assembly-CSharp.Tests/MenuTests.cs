@@ -45,13 +45,8 @@ public class MenuTests : Game
     {
         ToMenu();
         var menu = Get<MenuUI>("MenuCanvas");
-        menu.shadowTGL.isOn = false;
-        menu.fpsToggle.isOn = true;
-        menu.SMKToggle.isOn = false;
-        menu.ResSlider.value = 0;
-        menu.senSlider.value = 5;
-        Run("send MenuCanvas SetQuality 3", "send MenuCanvas SetShadows", "send MenuCanvas SetFPS", "send MenuCanvas SetSlowMoKills",
-            "send MenuCanvas ShowSettings false");
+        Run("set shadowTGL Toggle.isOn false", "set fpsToggle Toggle.isOn true", "set SMKToggle Toggle.isOn false",
+            "set ResSlider Slider.value 0", "set senSlider Slider.value 5", "send MenuCanvas SetQuality 3", "send MenuCanvas ShowSettings false");
         Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);
         Assert.Equal(3f, ProgressManager.Instance.drawDistanceMultiplyer);
         Assert.Equal(5f, ProgressManager.Instance.sensitivity);
@@ -74,7 +69,7 @@ public class MenuTests : Game
         ToMenu();
         var menu = Get<MenuUI>("MenuCanvas");
         Loader.Instance.IsLoading = true;
-        menu.senSlider.value = 3;
+        Run("set senSlider Slider.value 3");
         Run("send MenuCanvas ShowSettings true", "send MenuCanvas ShowSettings false");
         Assert.False(menu.GetComponent<Animator>().GetBool("ShowSettings"));
         Assert.NotEqual(3f, ProgressManager.Instance.sensitivity);

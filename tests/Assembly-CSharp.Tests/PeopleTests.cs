@@ -149,5 +149,11 @@ public class PeopleTests : Game
         police[1].Die(Vector3.zero, true, false);
         Assert.Equal(4, GameManager.Instance.wantedLevel);
         Assert.Equal("4/5", UI.wantedText.text);
+
+        EnterCar("Car");
+        int health = Player.health;
+        shooter.transform.position = Go("Car").transform.position + new Vector3(10, 0, 0);
+        Host.Send(shooter.gameObject, "Shoot");
+        Assert.True(Player.health < health);
     }
 }

@@ -33,14 +33,14 @@ public class PhoneTests : Game
     {
         ToGame();
         Run("send Phone Click_OpenCheatsApp true");
-        UI.cheatInput.text = "MOON";
+        Run("set cheatInput InputField.text MOON");
         Run("send Phone ProcessEnteredCheat");
         Assert.Equal(-2f, Physics.gravity.y);
         Assert.Equal("Cheat Activated!", UI.actionText.text);
         Run("send Phone ProcessEnteredCheat");
         Assert.Equal(-9.81f, Physics.gravity.y);
         Assert.Equal("Cheat DeActivated!", UI.actionText.text);
-        UI.cheatInput.text = "nope";
+        Run("set cheatInput InputField.text nope");
         Run("send Phone ProcessEnteredCheat");
         Assert.Equal("Wrong Cheat!", UI.actionText.text);
     }
@@ -76,8 +76,7 @@ public class PhoneTests : Game
         Assert.Equal(180f, Player.selfieCam.transform.localEulerAngles.y);
         Run("send Phone SwitchCameraMode");
         Assert.Equal(1f, Player.controller.inverseDirection);
-        UI.camSLider.value = 1;
-        Run("send Phone SetCamZoom");
+        Run("set camSLider Slider.value 1");
         Assert.Equal(30f, Player.selfieCam.fieldOfView);
         Run("axis Vertical 1", "wait 0.1");
         Assert.Equal(1f, Get<Animator>("SelfieDude").GetFloat("walk"));
@@ -104,14 +103,14 @@ public class PhoneTests : Game
     {
         ToGame();
         Place(100, 200);
-        FxManager.Instance.MyTime = 13.5f;
+        Run("set Managers FxManager.MyTime 13.5");
         Run("send Canvas OpenMap true");
         Assert.True(UI.Map.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(100 * 0.428f, UI.mapPlayerPos.anchoredPosition.x, 2);
         Assert.Equal(-100 * 1.285f, UI.miniMap.anchoredPosition.x, 2);
         Assert.True(Printed("[dateTxt] 13:30"));
-        UI.mapZSlider.value = 2;
+        Run("set mapZSlider Slider.value 2");
         Assert.Equal(2f, UI.mapImage.localScale.x);
         Run("send Canvas LocatePlayerOnMap");
         Assert.Equal(8f, UI.mapImage.localScale.x);

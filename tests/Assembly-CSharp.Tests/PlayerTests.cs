@@ -7,7 +7,7 @@ public class PlayerTests : Game
     [Fact]
     public void Game_start_spawns_people_counts_the_session_and_shows_news_money_prices()
     {
-        Host.SetRemoteSetting("news", "Big sale$Today");
+        Run("remote news Big sale$Today");
         PlayerPrefs.SetInt(MyPlayerPrefs.FPS, 1);
         ToMenu();
         Run("send MenuCanvas Play");
@@ -72,12 +72,10 @@ public class PlayerTests : Game
         ToGame();
         Select("Pistol");
         var man = Person(0, 10);
-        man.transform.localScale = Vector3.one * 2;
-        Place(0, 0, 1);
+        Run("mouse down 1500 500", "wait 0.1", "mouse drag 1500 514", "wait 0.5", "mouse up 1500 514");
         Fire();
         Assert.Equal(60, man.health);
         Person(0, 10).health = 20;
-        Place(0, 0, 1);
         Fire();
         Assert.Equal("爆头", UI.actionText.text);
     }

@@ -25,11 +25,11 @@ public class WorldTests : Game
         Assert.Equal("49秒", bb.countTxt.text);
         Run("mouse down 900 100", "wait 0.3", "mouse drag 900 400", "wait 0.1", "mouse up 900 800", "wait 0.1");
         Assert.True(Get<Animator>("BasketBaller").GetBool("Throw"));
-        Run("send BasketBaller ShootBall");
-        Assert.True(bb.ball.velocity.y > 1 && !bb.ball.isKinematic);
-        Run("send BasketBaller OnTriggerEnter Basketball");
+        Run("send BasketBaller ShootBall", "wait 1.3");
         Assert.Equal("1", bb.scoreTxt.text);
-        Assert.Equal("52秒", bb.countTxt.text);
+        Assert.Equal("51秒", bb.countTxt.text);
+        Run("wait 2", "mouse down 900 100", "wait 0.1", "mouse up 900 300", "wait 0.1", "send BasketBaller ShootBall", "wait 1.3");
+        Assert.Equal("1", bb.scoreTxt.text);
 
         Wait(52);
         Assert.Equal(115, Bank.Instance.MyMoney);
@@ -91,8 +91,7 @@ public class WorldTests : Game
     public void Jump_scares_ferris_wheel_spinners_billboards_fly_over_and_night()
     {
         ToGame();
-        FxManager.Instance.IsDay = false;
-        Run("send Managers SwitchDay");
+        Run("set Managers FxManager.IsDay false", "send Managers SwitchDay");
         var scare = Go("JumpScare");
         Assert.InRange(scare.transform.position.x, 20, 30);
         Place(scare.transform.position.x, scare.transform.position.z);
@@ -187,6 +186,8 @@ public class WorldTests : Game
         Box(-70);
         Wait(0.5f);
         Assert.True(lens.localPosition.z > -4.9f);
+        Run("axis Mouse X 1", "wait 0.2");
+        Assert.InRange(Go("CarCamRig").transform.eulerAngles.y, 10, 180);
         Run("send Phone OpenSelfieCamera true", "send SelfieDude OnAnimatorIK");
         Assert.True(Printed("ik"));
     }
