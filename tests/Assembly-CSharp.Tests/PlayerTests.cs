@@ -100,6 +100,13 @@ public class PlayerTests : Game
         Place(-45, 0);
         Fire();
         Assert.True(Go("Crate").transform.position.z > 6);
+        var barrel = new GameObject("Barrel").AddComponent<Rigidbody>();
+        var side = new GameObject("BarrelSide") { tag = "Phzx" };
+        side.transform.parent = barrel.transform;
+        side.AddComponent<BoxCollider>().size = new Vector3(1, 4, 1);
+        barrel.transform.position = new Vector3(-45, 0, 5);
+        Fire();
+        Assert.True(barrel.transform.position.z > 6);
 
         var car = Go("Car").transform;
         Place(car.position.x - 1.3f, car.position.z - 8);

@@ -23,6 +23,8 @@ public class WorldTests : Game
         var bb = Get<BasketBaller>("BasketBaller");
         Run("send BasketBaller StartGame", "wait 1.05");
         Assert.Equal("49秒", bb.countTxt.text);
+        Run("mouse down 900 100", "mouse up 900 100", "wait 0.03");
+        Assert.True(bb.CanThrow);
         Run("mouse down 900 100", "wait 0.3", "mouse drag 900 400", "wait 0.1", "mouse up 900 800", "wait 0.1");
         Assert.True(Get<Animator>("BasketBaller").GetBool("Throw"));
         Run("send BasketBaller ShootBall", "wait 1.3");
