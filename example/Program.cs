@@ -73,6 +73,7 @@ public static class Program
             var c = Find(arg).GetComponent<Collider>();
             return new Collision { collider = c, contacts = new[] { new ContactPoint { point = c.bounds.center, otherCollider = c } } };
         }
+        if (type.IsEnum) return Enum.Parse(type, arg, true);
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 

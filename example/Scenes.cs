@@ -260,7 +260,7 @@ public static class Scenes
 
         gm.grenade = grenade; gm.snowBall = snowBall; gm.cash = cash; gm.bulletMark = bulletMark; gm.cullerCube = Obj("CullerCube", prefabs);
         gm.garageCars = garageCars.Select(c => c.gameObject).ToArray();
-        gm.O_driftCar = gm.garageCars[2]; gm.O_Lambo = gm.garageCars[3]; gm.O_Rampy = gm.garageCars[4]; gm.O_Buggati = gm.garageCars[5];
+        gm.O_driftCar = gm.garageCars[1]; gm.O_Lambo = gm.garageCars[3]; gm.O_Rampy = gm.garageCars[4]; gm.O_Buggati = gm.garageCars[5];
         gm.O_Kart = gm.garageCars[6]; gm.O_Quad = gm.garageCars[7]; gm.O_Skate = gm.garageCars[8]; gm.O_MuscleCar = gm.garageCars[9];
         gm.O_Delorean = gm.garageCars[10]; gm.O_Sanchez = gm.garageCars[11]; gm.O_Cycle = gm.garageCars[12]; gm.O_Formula = gm.garageCars[13];
         gm.O_Chair = gm.garageCars[14]; gm.O_Thanos = gm.garageCars[15]; gm.O_Santa = gm.garageCars[16];

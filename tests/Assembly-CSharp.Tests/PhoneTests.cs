@@ -24,6 +24,8 @@ public class PhoneTests : Game
         Run("send Phone GetChair_Coins", "send Phone GetFormulaCar_Coins");
         Assert.Equal(101, Bank.Instance.MyMoney);
         Assert.True(Go("GarageCar14(Clone)") && Go("GarageCar13(Clone)"));
+        Run("send Phone Click_OrderDrifty", "wait 0.2");
+        Assert.NotNull(Get<MobileInputGet>("GarageCar1(Clone)").backWheel);
         Run("send Phone Click_OpenCarApp false", "send Canvas ShowMobile false");
         Assert.False(Go("carApp").activeSelf || UI.GetComponent<Animator>().GetBool("ShowMob"));
     }
