@@ -399,7 +399,7 @@ public static class Scenes
         plane.AddComponent<Plane>();
         var sprinkler = Obj("Sprinkler", null, 25, 0, 25);
         sprinkler.AddComponent<ParticleSystem>();
-        sprinkler.AddComponent<ssss>();
+        sprinkler.AddComponent<ParticlePusher>();
         var carCamRig = Obj("CarCamRig", null, 0, 2, -70);
         Obj("CarCamLens", carCamRig.transform, 0, 1, -5);
         carCamRig.AddComponent<CarCam>();
